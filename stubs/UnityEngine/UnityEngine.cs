@@ -140,7 +140,7 @@ namespace UnityEngine {
 		public static void Press(KeyCode key) { keys.Add(key); }
 
 		static void Send(string message) {
-			foreach (var component in Scene.SelectMany(g => g.components).ToArray()) {
+			foreach (var component in Object.FindObjectsOfType<Component>()) {
 				var method = component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (method != null)
 					method.Invoke(component, null);
