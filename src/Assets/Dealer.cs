@@ -34,7 +34,7 @@ public class Dealer : MonoBehaviour {
 		var startDate = PlayerPrefs.GetString( "startDate", string.Empty);
 
 		Debug.Log ("Dealer: START");
-		Debug.Log ("@string: " + startDate);
+		Debug.Log ("startDate: " + startDate);
 		if (startDate == string.Empty) {
 			PlayerPrefs.SetString( "startDate", DateTime.Now.ToBinary().ToString());
 			Debug.Log ("dk empty");
